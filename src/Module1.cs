@@ -43,8 +43,8 @@ internal unsafe partial class Module1
 
     internal static void EraseElement(NodeList* list)
     {
+        *(int*)((byte*)list + 4) = *(int*)((byte*)list + 4) - 24;
         DestroyNodeValue((NodeValue*)*(int*)((byte*)list + 4));
-        *(int*)((byte*)list + 4) = *(int*)((byte*)list + 4) + 24;
     }
 
     internal static int* AsIntPointer(int* pointer)

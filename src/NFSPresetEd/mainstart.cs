@@ -336,9 +336,9 @@ namespace NFSPresetEd
 			case 1:
 				break;
 			case 2:
-				if (Directory.Exists("Config\\NFSMW"))
+				if (Directory.Exists(Path.Combine("Config", "NFSMW")))
 				{
-					Process.Start("explorer", "Config\\NFSMW");
+					Process.Start("explorer", Path.Combine("Config", "NFSMW"));
 					return;
 				}
 				MessageBox.Show("Could not open config folder.", "Failure");
@@ -352,9 +352,9 @@ namespace NFSPresetEd
 				MessageBox.Show("Could not open config folder.", "Failure");
 				return;
 			}
-			if (Directory.Exists("Config\\NFSC"))
+			if (Directory.Exists(Path.Combine("Config", "NFSC")))
 			{
-				Process.Start("explorer", "Config\\NFSC");
+				Process.Start("explorer", Path.Combine("Config", "NFSC"));
 				return;
 			}
 			MessageBox.Show("Could not open config folder.", "Failure");
@@ -372,9 +372,9 @@ namespace NFSPresetEd
 			case 1:
 				break;
 			case 2:
-				if (Directory.Exists("Presets\\NFSMW"))
+				if (Directory.Exists(Path.Combine("Presets", "NFSMW")))
 				{
-					Process.Start("explorer", "Presets\\NFSMW");
+					Process.Start("explorer", Path.Combine("Presets", "NFSMW"));
 					return;
 				}
 				MessageBox.Show("Could not open presets folder.", "Failure");
@@ -388,9 +388,9 @@ namespace NFSPresetEd
 				MessageBox.Show("Could not open presets folder.", "Failure");
 				return;
 			}
-			if (Directory.Exists("Presets\\NFSC"))
+			if (Directory.Exists(Path.Combine("Presets", "NFSC")))
 			{
-				Process.Start("explorer", "Presets\\NFSC");
+				Process.Start("explorer", Path.Combine("Presets", "NFSC"));
 				return;
 			}
 			MessageBox.Show("Could not open presets folder.", "Failure");
@@ -418,6 +418,135 @@ namespace NFSPresetEd
 				return;
 			}
 			MessageBox.Show("Readme.txt was not found.", "Failure");
+		}
+
+		/// <summary>
+		/// NFSC.exe in the chosen folder means NFS: Carbon, speed.exe NFS: Most Wanted.
+		/// </summary>
+		private void openToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			if (this.folderBrowserDialog1.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			switch (Module1.DetectGame(this.folderBrowserDialog1.SelectedPath))
+			{
+			case 1:
+				this.GameIsFound.Text = "Game is detected: NFS: Carbon";
+				break;
+			case 2:
+				this.GameIsFound.Text = "Game is detected: NFS: Most Wanted";
+				break;
+			default:
+				this.GameIsFound.Text = "Game is not detected.";
+				MessageBox.Show("Could not detect the game.", "Failure");
+				break;
+			}
+			this.UpdateOffset();
+			this.refreshConfigViewToolStripMenuItem_Click(sender, e);
+		}
+
+		private void browseGameFolderToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			if (Module1.adt != 0 && Directory.Exists(Module1.GameFolder))
+			{
+				Process.Start("explorer", "\"" + Module1.GameFolder + "\"");
+				return;
+			}
+			MessageBox.Show("Could not open game folder.", "Failure");
+		}
+
+		private void runTheGameToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			string executable = Module1.GameExecutable();
+			if (executable == null)
+			{
+				MessageBox.Show("Could not run the game.", "Failure");
+				return;
+			}
+			ProcessStartInfo startInfo = new ProcessStartInfo(executable);
+			startInfo.WorkingDirectory = Module1.GameFolder;
+			startInfo.UseShellExecute = false;
+			Process.Start(startInfo);
+		}
+
+		private void refreshConfigViewToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			this.ListPresetsToAdd.Items.Clear();
+			if (Module1.adt == 0)
+			{
+				this.StatusLabel.Text = "Game is not detected.";
+				return;
+			}
+			this.RunJob(delegate
+			{
+				List<string[]> configs = Module1.ReadConfigs();
+				foreach (string[] config in configs)
+				{
+					this.ListPresetsToAdd.Items.Add(new ListViewItem(config));
+				}
+				return "Found " + configs.Count + " preset configs.";
+			});
+		}
+
+		private void unlockCompressedGlobalBToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			this.RunJob(Module1.UnlockGlobalB);
+			this.UpdateOffset();
+		}
+
+		private void exportsPresetsToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			this.RunJob(Module1.ExportPresets);
+		}
+
+		private void createGlobalBBackupToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			this.RunJob(Module1.BackupGlobalB);
+		}
+
+		private void restoreGlobalBBackupToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			this.RunJob(Module1.RestoreGlobalB);
+			this.UpdateOffset();
+		}
+
+		private void CompilePresetsOnly_Click(object sender, EventArgs e)
+		{
+			this.RunJob(Module1.CompilePresetsOnly);
+		}
+
+		private void CompilePresetsToGlobalB_Click(object sender, EventArgs e)
+		{
+			this.RunJob(Module1.InjectPresets);
+			this.UpdateOffset();
+		}
+
+		/// <summary>
+		/// Runs a job of the detected game and shows what it returns in StatusLabel; without a
+		/// game, or where the job fails, a MessageBox says why and nothing is written.
+		/// </summary>
+		private void RunJob(Func<string> job)
+		{
+			if (Module1.adt == 0)
+			{
+				MessageBox.Show("Game is not detected.", "Failure");
+				return;
+			}
+			try
+			{
+				this.StatusLabel.Text = job();
+			}
+			catch (Exception exception) when (exception is IOException || exception is InvalidDataException || exception is UnauthorizedAccessException)
+			{
+				MessageBox.Show(exception.Message, "Failure");
+			}
+		}
+
+		private void UpdateOffset()
+		{
+			int offset = Module1.PresetChunkOffset();
+			this.ShowOffset.Text = offset < 0 ? "Offset at: N/A" : "Offset at: 0x" + offset.ToString("X");
 		}
 
 		private IContainer components;

@@ -1,0 +1,7 @@
+// The native marshalling context base as ContextNodeHolder sees it.
+namespace msclr.interop
+{
+    internal class context_node_base
+    {
+    }
+}
