@@ -13,16 +13,14 @@ namespace NFSPresetEd.Tests
         {
             foreach (string executable in new string[] { "NFSC.exe", "speed.exe", "readme.txt" })
             {
-                string folder = Path.Combine(Root, executable + ".folder");
-                Directory.CreateDirectory(folder);
-                File.WriteAllText(Path.Combine(folder, executable), "");
-                Module1.DetectGame(folder);
+                Directory.CreateDirectory(Path.Combine(Root, executable + ".folder"));
+                File.WriteAllText(Path.Combine(Root, executable + ".folder", executable), "");
             }
-            Assert.Equal(0, Module1.adt);
-            Assert.Null(Module1.GameExecutable());
             Assert.Equal(1, Module1.DetectGame(Path.Combine(Root, "NFSC.exe.folder")));
             Assert.Equal(2, Module1.DetectGame(Path.Combine(Root, "speed.exe.folder")));
             Assert.Equal(Path.Combine(Root, "speed.exe.folder", "speed.exe"), Module1.GameExecutable());
+            Assert.Equal(0, Module1.DetectGame(Path.Combine(Root, "readme.txt.folder")));
+            Assert.Null(Module1.GameExecutable());
         }
 
         [Fact]
