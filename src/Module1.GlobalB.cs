@@ -23,17 +23,17 @@ internal unsafe partial class Module1
     internal static int DetectGame(string folder)
     {
         GameFolder = folder;
-        adt = File.Exists(Path.Combine(folder, "NFSC.exe")) ? 1 : (File.Exists(Path.Combine(folder, "speed.exe")) ? 2 : 0);
-        return adt;
+        DetectedGame = File.Exists(Path.Combine(folder, "NFSC.exe")) ? 1 : (File.Exists(Path.Combine(folder, "speed.exe")) ? 2 : 0);
+        return DetectedGame;
     }
 
     internal static string GameExecutable()
     {
-        if (adt == 0)
+        if (DetectedGame == 0)
         {
             return null;
         }
-        return Path.Combine(GameFolder, adt == 1 ? "NFSC.exe" : "speed.exe");
+        return Path.Combine(GameFolder, DetectedGame == 1 ? "NFSC.exe" : "speed.exe");
     }
 
     internal static string GlobalBPath()
@@ -43,12 +43,12 @@ internal unsafe partial class Module1
 
     internal static string ConfigFolder()
     {
-        return Path.Combine("Config", adt == 1 ? "NFSC" : "NFSMW");
+        return Path.Combine("Config", DetectedGame == 1 ? "NFSC" : "NFSMW");
     }
 
     internal static string PresetsFolder()
     {
-        return Path.Combine("Presets", adt == 1 ? "NFSC" : "NFSMW");
+        return Path.Combine("Presets", DetectedGame == 1 ? "NFSC" : "NFSMW");
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static int RecordSize()
     {
-        return adt == 1 ? 0x600 : 0x290;
+        return DetectedGame == 1 ? 0x600 : 0x290;
     }
 
     internal static bool IsCompressed(byte[] globalB)
@@ -87,7 +87,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static int PresetChunkOffset()
     {
-        if (adt == 0 || !File.Exists(GlobalBPath()))
+        if (DetectedGame == 0 || !File.Exists(GlobalBPath()))
         {
             return -1;
         }

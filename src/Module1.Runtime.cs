@@ -7,7 +7,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The detected game: 1 is NFS: Carbon, 2 is NFS: Most Wanted, 0 is none. Set by File > Open.
     /// </summary>
-    internal static int adt;
+    internal static int DetectedGame;
 
     private static std._System_error_category* systemCategory;
 

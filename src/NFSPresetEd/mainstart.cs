@@ -322,14 +322,13 @@ namespace NFSPresetEd
 		}
 
 		/// <summary>
-		/// Opens the config folder that matches Module1.adt: 1 opens Config\NFSC, 2 opens
+		/// Opens the config folder that matches Module1.DetectedGame: 1 opens Config\NFSC, 2 opens
 		/// Config\NFSMW, and any other value opens Config. The paths are relative, so they resolve
 		/// against the current working directory.
 		/// </summary>
 		private void browseConfigFolderToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			int num = Module1.adt;
-			switch (num)
+			switch (Module1.DetectedGame)
 			{
 			// Case 1 leaves the switch and falls through to the NFSC check after it. Every other
 			// case returns inside the switch.
@@ -366,8 +365,7 @@ namespace NFSPresetEd
 		/// </summary>
 		private void browsePresetsFolderToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			int num = Module1.adt;
-			switch (num)
+			switch (Module1.DetectedGame)
 			{
 			case 1:
 				break;
@@ -448,7 +446,7 @@ namespace NFSPresetEd
 
 		private void browseGameFolderToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			if (Module1.adt != 0 && Directory.Exists(Module1.GameFolder))
+			if (Module1.DetectedGame != 0 && Directory.Exists(Module1.GameFolder))
 			{
 				Process.Start("explorer", "\"" + Module1.GameFolder + "\"");
 				return;
@@ -473,7 +471,7 @@ namespace NFSPresetEd
 		private void refreshConfigViewToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			this.ListPresetsToAdd.Items.Clear();
-			if (Module1.adt == 0)
+			if (Module1.DetectedGame == 0)
 			{
 				this.StatusLabel.Text = "Game is not detected.";
 				return;
@@ -528,7 +526,7 @@ namespace NFSPresetEd
 		/// </summary>
 		private void RunJob(Func<string> job)
 		{
-			if (Module1.adt == 0)
+			if (Module1.DetectedGame == 0)
 			{
 				MessageBox.Show("Game is not detected.", "Failure");
 				return;
