@@ -291,7 +291,7 @@ internal unsafe partial class Module1
         return (byte**)allocator;
     }
 
-    internal static std.ByteAlloc* AsKaPointer(ByteAllocator* allocator)
+    internal static std.ByteAlloc* AsByteAllocPointer(ByteAllocator* allocator)
     {
         return (std.ByteAlloc*)allocator;
     }
@@ -324,7 +324,7 @@ internal unsafe partial class Module1
         return (uint**)allocator;
     }
 
-    internal static std.UintAlloc* AsUintKe(UintAllocator* allocator)
+    internal static std.UintAlloc* AsUintAlloc(UintAllocator* allocator)
     {
         return (std.UintAlloc*)allocator;
     }
@@ -343,7 +343,7 @@ internal unsafe partial class Module1
         return (uint)((*(int*)((byte*)buffer + 8) - *(int*)buffer) >> 2);
     }
 
-    internal static std.ByteAlloc* AsKaFromKo(std.BytePair* pair)
+    internal static std.ByteAlloc* AsByteAllocFromBytePair(std.BytePair* pair)
     {
         return (std.ByteAlloc*)pair;
     }
@@ -358,12 +358,12 @@ internal unsafe partial class Module1
         return (byte**)allocator;
     }
 
-    internal static KpSlots* AsKpFromIy(ByteAllocator* allocator)
+    internal static ByteSlots* AsByteSlotsFromByteAllocator(ByteAllocator* allocator)
     {
-        return (KpSlots*)allocator;
+        return (ByteSlots*)allocator;
     }
 
-    internal static std.UintAlloc* AsKeFromKr(std.UintPair* pair)
+    internal static std.UintAlloc* AsUintAllocFromUintPair(std.UintPair* pair)
     {
         return (std.UintAlloc*)pair;
     }
@@ -378,37 +378,37 @@ internal unsafe partial class Module1
         return (uint**)allocator;
     }
 
-    internal static std.UintSlots* AsKsFromJe(UintAllocator* allocator)
+    internal static std.UintSlots* AsUintSlotsFromUintAllocator(UintAllocator* allocator)
     {
         return (std.UintSlots*)allocator;
     }
 
-    internal static KpSlots* AsKpFromKo(std.BytePair* pair)
+    internal static ByteSlots* AsByteSlotsFromBytePair(std.BytePair* pair)
     {
-        return (KpSlots*)pair;
+        return (ByteSlots*)pair;
     }
 
-    internal static KpSlots* AsKpFromIyAlt(ByteAllocator* allocator)
+    internal static ByteSlots* AsByteSlotsFromByteAllocatorAlt(ByteAllocator* allocator)
     {
-        return (KpSlots*)allocator;
+        return (ByteSlots*)allocator;
     }
 
-    internal static std.UintSlots* AsKsFromKr(std.UintPair* pair)
+    internal static std.UintSlots* AsUintSlotsFromUintPair(std.UintPair* pair)
     {
         return (std.UintSlots*)pair;
     }
 
-    internal static std.UintSlots* AsKsFromJeAlt(UintAllocator* allocator)
+    internal static std.UintSlots* AsUintSlotsFromUintAllocatorAlt(UintAllocator* allocator)
     {
         return (std.UintSlots*)allocator;
     }
 
-    internal static KpSlots* AsKpFromKoAlt(std.BytePair* pair)
+    internal static ByteSlots* AsByteSlotsFromBytePairAlt(std.BytePair* pair)
     {
-        return (KpSlots*)pair;
+        return (ByteSlots*)pair;
     }
 
-    internal static std.UintSlots* AsKsFromKrAlt(std.UintPair* pair)
+    internal static std.UintSlots* AsUintSlotsFromUintPairAlt(std.UintPair* pair)
     {
         return (std.UintSlots*)pair;
     }
@@ -423,7 +423,7 @@ internal unsafe partial class Module1
         return value;
     }
 
-    internal static std.EmptyPair* ZeroInitKn(std.EmptyPair* pair, std._Zero_then_variadic_args_t tag)
+    internal static std.EmptyPair* ZeroInitEmptyPair(std.EmptyPair* pair, std._Zero_then_variadic_args_t tag)
     {
         *(int*)pair = 0;
         *(int*)((byte*)pair + 4) = 0;
@@ -431,7 +431,7 @@ internal unsafe partial class Module1
         return pair;
     }
 
-    internal static std.BytePair* ZeroInitKo(std.BytePair* pair, std._Zero_then_variadic_args_t tag)
+    internal static std.BytePair* ZeroInitBytePair(std.BytePair* pair, std._Zero_then_variadic_args_t tag)
     {
         *(int*)pair = 0;
         *(int*)((byte*)pair + 4) = 0;
@@ -447,7 +447,7 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static std.UintPair* ZeroInitKr(std.UintPair* pair, std._Zero_then_variadic_args_t tag)
+    internal static std.UintPair* ZeroInitUintPair(std.UintPair* pair, std._Zero_then_variadic_args_t tag)
     {
         *(int*)pair = 0;
         *(int*)((byte*)pair + 4) = 0;
@@ -471,12 +471,12 @@ internal unsafe partial class Module1
         return slots;
     }
 
-    internal static std.SlotHolder* PassThroughJz(std.SlotHolder* holder)
+    internal static std.SlotHolder* PassThroughSlotHolder(std.SlotHolder* holder)
     {
         return holder;
     }
 
-    internal static KpSlots* InitKpSlots(KpSlots* slots)
+    internal static ByteSlots* InitByteSlots(ByteSlots* slots)
     {
         *(int*)slots = 0;
         *(int*)((byte*)slots + 4) = 0;
@@ -484,12 +484,12 @@ internal unsafe partial class Module1
         return slots;
     }
 
-    internal static std.ByteAlloc* PassThroughKa(std.ByteAlloc* allocator)
+    internal static std.ByteAlloc* PassThroughByteAlloc(std.ByteAlloc* allocator)
     {
         return allocator;
     }
 
-    internal static std.UintSlots* InitKs(std.UintSlots* slots)
+    internal static std.UintSlots* InitUintSlots(std.UintSlots* slots)
     {
         *(int*)slots = 0;
         *(int*)((byte*)slots + 4) = 0;
@@ -497,7 +497,7 @@ internal unsafe partial class Module1
         return slots;
     }
 
-    internal static std.UintAlloc* PassThroughKe(std.UintAlloc* allocator)
+    internal static std.UintAlloc* PassThroughUintAlloc(std.UintAlloc* allocator)
     {
         return allocator;
     }

@@ -10,7 +10,7 @@ internal struct ByteVector { }
 
 internal struct IniValue { }
 
-internal struct KpSlots { }
+internal struct ByteSlots { }
 
 internal struct NodeList { }
 
