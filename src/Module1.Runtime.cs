@@ -118,7 +118,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Maps a Windows system error code to its generic errno value, or 0 where none maps.
     /// </summary>
-    internal static int cez(int errorValue)
+    internal static int SystemErrorToErrno(int errorValue)
     {
         switch (errorValue)
         {

@@ -802,7 +802,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static std.error_condition* MakeSystemCondition(std._System_error_category* category, std.error_condition* condition, int errorValue)
     {
-        int mapped = cez(errorValue);
+        int mapped = SystemErrorToErrno(errorValue);
         if (mapped == 0)
         {
             *(int*)condition = errorValue;
