@@ -1,4 +1,4 @@
-namespace c
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// The stack holds EventHandlers that run once when the AppDomain unloads or the process exits.
