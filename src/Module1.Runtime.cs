@@ -53,12 +53,12 @@ internal unsafe partial class Module1
 
     internal static NodeValue* AssignNodeValue(NodeValue* value, NodeValue* right)
     {
-        return (NodeValue*)memmove(value, right, 24u);
+        return (NodeValue*)memmove(value, right, (uint)sizeof(NodeValue));
     }
 
     internal static void DestroyNodeValue(NodeValue* value)
     {
-        for (int offset = 0; offset < 24; offset += 4)
+        for (int offset = 0; offset < sizeof(NodeValue); offset += 4)
         {
             *(int*)((byte*)value + offset) = 0;
         }

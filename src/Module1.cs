@@ -27,7 +27,7 @@ internal unsafe partial class Module1
     internal static void AppendElement(NodeList* list, NodeValue* value)
     {
         ConstructElement((NodeValue*)*(int*)((byte*)list + 4), value);
-        *(int*)((byte*)list + 4) = *(int*)((byte*)list + 4) + 24;
+        *(int*)((byte*)list + 4) = *(int*)((byte*)list + 4) + sizeof(NodeValue);
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ internal unsafe partial class Module1
 
     internal static void EraseElement(NodeList* list)
     {
-        *(int*)((byte*)list + 4) = *(int*)((byte*)list + 4) - 24;
+        *(int*)((byte*)list + 4) = *(int*)((byte*)list + 4) - sizeof(NodeValue);
         DestroyNodeValue((NodeValue*)*(int*)((byte*)list + 4));
     }
 
@@ -113,7 +113,7 @@ internal unsafe partial class Module1
         {
             *(int*)(target + offset) = *(int*)(origin + offset);
         }
-        for (int offset = 144; offset <= 216; offset += 24)
+        for (int offset = 144; offset <= 216; offset += sizeof(NodeValue))
         {
             AssignNodeValue((NodeValue*)(target + offset), (NodeValue*)(origin + offset));
         }
