@@ -135,34 +135,34 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// After the 16-byte header ("JDLZ", 0x02, 0x10, 0, 0, the uncompressed size, the compressed
-    /// size), each bit of f1 says whether a literal or a copy comes next, and each copy's bit of f2
-    /// which of the two copy forms it takes.
+    /// size), each bit of copyFlags says whether a literal or a copy comes next, and each copy's
+    /// bit of formFlags which of the two copy forms it takes.
     /// </summary>
     internal static byte[] DecompressJdlz(byte[] input)
     {
         byte[] output = new byte[BitConverter.ToInt32(input, 8)];
         int read = 16;
         int written = 0;
-        int f1 = 1;
-        int f2 = 1;
+        int copyFlags = 1;
+        int formFlags = 1;
         while (read < input.Length && written < output.Length)
         {
-            if (f1 == 1)
+            if (copyFlags == 1)
             {
-                f1 = input[read++] | 0x100;
+                copyFlags = input[read++] | 0x100;
             }
-            if (f2 == 1)
+            if (formFlags == 1)
             {
-                f2 = input[read++] | 0x100;
+                formFlags = input[read++] | 0x100;
             }
-            if ((f1 & 1) != 0)
+            if ((copyFlags & 1) != 0)
             {
                 int b0 = input[read];
                 int b1 = input[read + 1];
                 read += 2;
                 int length;
                 int distance;
-                if ((f2 & 1) != 0)
+                if ((formFlags & 1) != 0)
                 {
                     length = (b1 | (b0 & 0xF0) << 4) + 3;
                     distance = (b0 & 0x0F) + 1;
@@ -176,13 +176,13 @@ internal unsafe partial class Module1
                 {
                     output[written] = output[written - distance];
                 }
-                f2 >>= 1;
+                formFlags >>= 1;
             }
             else
             {
                 output[written++] = input[read++];
             }
-            f1 >>= 1;
+            copyFlags >>= 1;
         }
         return output;
     }
