@@ -33,8 +33,7 @@ namespace NFSPresetEd
 			}
 		}
 
-		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			// When disposing is true, the container is always released first. The finally block
 			// still runs the base disposal even if that release throws.
