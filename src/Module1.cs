@@ -785,9 +785,8 @@ internal unsafe partial class Module1
 
     internal static std.error_code* MakeErrorCodeFromErrc(std.error_code* code, std.errc errno)
     {
-        std.error_category* category = (std.error_category*)GenericCategoryInstance();
         *(int*)code = (int)errno;
-        *(std.error_category**)((byte*)code + 4) = category;
+        *(std.error_category**)((byte*)code + 4) = (std.error_category*)GenericCategoryInstance();
         return code;
     }
 
