@@ -7,7 +7,7 @@ internal class ContextNodeHolder : context_node_base
     }
 
     /// <summary>
-    /// This static flag starts false and no shown code changes it.
+    /// This static flag starts false and no code changes it.
     /// </summary>
     public static bool _Needs_Context = false;
 }
